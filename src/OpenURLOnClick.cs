@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class OpenURLOnClick : MonoBehaviour {
+	
+	void OnClick() {
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Opponent : MonoBehaviour {
+	public Transform playerTransform;
+	public Animation playerAnim;
+	public SkinnedMeshRenderer playerRenderer;
+	public BallScript ballScript;
+	public Renderer ballRenderer;
+}

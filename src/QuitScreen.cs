@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class QuitScreen : MonoBehaviour {
+	public bool isWindowOpen;
+	
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+	
+	public void BtnClose () {
+	}
+	
+	public void BtnOpen () {
+	}
+	
+	public void QuitYes () {
+	}
+	
+	public void QuitNo () {
+		Application.Quit();
+	}
+}

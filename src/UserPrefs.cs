@@ -1,0 +1,195 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Static wrapper over PlayerPrefs that stores every value as an encoded string under an encoded
+/// key.
+/// </summary>
+public class UserPrefs
+{
+	private const string encrypt = "PREFS_KEY_PLACEHOLDER";
+
+	public UserPrefs()
+	{
+	}
+
+	public static void SetInt(string key, int val)
+	{
+		// Ints and floats are saved with SetString too, so reading through PlayerPrefs.GetInt or
+		// GetFloat will not find them.
+		PlayerPrefs.SetString(secKey(key), Security.secInt(val));
+	}
+
+	public static void SetFloat(string key, float val)
+	{
+		PlayerPrefs.SetString(secKey(key), Security.secFloat(val));
+	}
+
+	public static void SetString(string key, string val)
+	{
+		PlayerPrefs.SetString(secKey(key), Security.secString(val));
+	}
+
+	public static int GetInt(string key, int def)
+	{
+		// The encoded entry wins. A plain entry is read once, rewritten encoded and deleted, so
+		// later reads take this branch.
+		if (PlayerPrefs.HasKey(secKey(key)))
+		{
+			return Security.unSecInt(PlayerPrefs.GetString(secKey(key)));
+		}
+		if (PlayerPrefs.HasKey(key))
+		{
+			// Read the plain value before DeleteKey removes it.
+			int intValue = PlayerPrefs.GetInt(key);
+			SetInt(key, intValue);
+			PlayerPrefs.DeleteKey(key);
+			return intValue;
+		}
+		return def;
+	}
+
+	public static int GetInt(string key)
+	{
+		if (PlayerPrefs.HasKey(secKey(key)))
+		{
+			return Security.unSecInt(PlayerPrefs.GetString(secKey(key)));
+		}
+		if (PlayerPrefs.HasKey(key))
+		{
+			int intValue = PlayerPrefs.GetInt(key);
+			SetInt(key, intValue);
+			PlayerPrefs.DeleteKey(key);
+			return intValue;
+		}
+		return 0;
+	}
+
+	public static float GetFloat(string key, float def)
+	{
+		if (PlayerPrefs.HasKey(secKey(key)))
+		{
+			return Security.unSecFloat(PlayerPrefs.GetString(secKey(key)));
+		}
+		if (PlayerPrefs.HasKey(key))
+		{
+			float floatValue = PlayerPrefs.GetFloat(key);
+			SetFloat(key, floatValue);
+			PlayerPrefs.DeleteKey(key);
+			return floatValue;
+		}
+		return def;
+	}
+
+	public static float GetFloat(string key)
+	{
+		if (PlayerPrefs.HasKey(secKey(key)))
+		{
+			return Security.unSecFloat(PlayerPrefs.GetString(secKey(key)));
+		}
+		if (PlayerPrefs.HasKey(key))
+		{
+			float floatValue = PlayerPrefs.GetFloat(key);
+			SetFloat(key, floatValue);
+			PlayerPrefs.DeleteKey(key);
+			return floatValue;
+		}
+		return 0f;
+	}
+
+	public static string GetString(string key, string def)
+	{
+		if (PlayerPrefs.HasKey(secKey(key)))
+		{
+			return Security.unSecString(PlayerPrefs.GetString(secKey(key)));
+		}
+		if (PlayerPrefs.HasKey(key))
+		{
+			string str = PlayerPrefs.GetString(key);
+			SetString(key, str);
+			PlayerPrefs.DeleteKey(key);
+			return str;
+		}
+		return def;
+	}
+
+	public static string GetString(string key)
+	{
+		if (PlayerPrefs.HasKey(secKey(key)))
+		{
+			return Security.unSecString(PlayerPrefs.GetString(secKey(key)));
+		}
+		if (PlayerPrefs.HasKey(key))
+		{
+			string str = PlayerPrefs.GetString(key);
+			SetString(key, str);
+			PlayerPrefs.DeleteKey(key);
+			return str;
+		}
+		return string.Empty;
+	}
+
+	public static void DeleteKey(string key)
+	{
+		// If both forms exist, only the encoded one goes, and the next Get migrates the plain one
+		// back.
+		if (PlayerPrefs.HasKey(secKey(key)))
+		{
+			PlayerPrefs.DeleteKey(secKey(key));
+			return;
+		}
+		PlayerPrefs.DeleteKey(key);
+	}
+
+	public static void DeleteAll()
+	{
+		PlayerPrefs.DeleteAll();
+	}
+
+	public static bool HasKey(string key)
+	{
+		// Only the encoded key counts, so an unmigrated plain entry reports false even though Get
+		// would return it.
+		return PlayerPrefs.HasKey(secKey(key));
+	}
+
+	/// <summary>
+	/// Each key char is added to the cycling secret char, mod 255. For example, 100 + 200 = 300 %
+	/// 255 = 45. Changing the secret orphans every stored entry.
+	/// </summary>
+	private static string secKey(string key)
+	{
+		string encrypt = string.Empty;
+		int num = 0;
+		for (int i = 0; i <= key.Length - 1; i++)
+		{
+			encrypt = string.Concat(encrypt, Convert.ToChar((Convert.ToInt32(key[i]) + Convert.ToInt32(UserPrefs.encrypt[num])) % 255));
+			num++;
+			if (num == UserPrefs.encrypt.Length)
+			{
+				num = 0;
+			}
+		}
+		return encrypt;
+	}
+
+	private static string unsecKey(string encKey)
+	{
+		string encrypt = string.Empty;
+		int num = 0;
+		int num1 = 0;
+		for (int i = 0; i <= encKey.Length - 1; i++)
+		{
+			num = Convert.ToInt32(encKey[i]) - Convert.ToInt32(UserPrefs.encrypt[num1]);
+			// Results of zero or less wrap up by 255 to undo the mod.
+			num = (num > 0 ? num % 255 : num + 255);
+			encrypt = string.Concat(encrypt, Convert.ToChar(num));
+			num1++;
+			if (num1 == UserPrefs.encrypt.Length)
+			{
+				num1 = 0;
+			}
+		}
+		return encrypt;
+	}
+}

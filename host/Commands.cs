@@ -56,13 +56,18 @@ public static class Commands
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
+	static bool Shown(Transform t)
+	{
+		return t == null || (t.localScale != Vector3.zero && Shown(t.parent));
+	}
+
 	// Each active label's text, each active sprite's name and fill, the message box when one shows.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
 		foreach (GameObject go in Engine.Objects())
 		{
-			if (!go.activeInHierarchy)
+			if (!go.activeInHierarchy || !Shown(go.transform))
 				continue;
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && !string.IsNullOrEmpty(label.text))

@@ -164,9 +164,7 @@ public partial class BallScript : MonoBehaviour {
         {
             hitWall = true;
             soundManager.PlayOneShot(soundManager.topSound, power * 0.5f);
-            // Random.Range with int bounds excludes the upper bound, so the last wall sound is
-            // never chosen.
-            soundManager.PlayOneShot(soundManager.wallSounds[Random.Range(0,soundManager.wallSounds.Length-1)], 0.5f);
+            soundManager.PlayOneShot(soundManager.wallSounds[Random.Range(0,soundManager.wallSounds.Length)], 0.5f);
         }
         else
         {

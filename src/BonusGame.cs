@@ -426,11 +426,11 @@ public class BonusGame : MonoBehaviour
                 // give 0.
                 int effectSize = (theColor > 3 ? 3 : (theColor >= 2 ? 1 : 0));
                 gameScript.gameIntro = true;
+                int factor = 1;
                if(ticketMode)
                {
                      bonusGUI.transform.Find("win/win-table/coin-icon").gameObject.SetActive(false);
                     bonusGUI.transform.Find("win/win-table/ticket-icon").gameObject.SetActive(true);
-                    int factor = 1;
                     if(Setting.currentBall == 25 || Setting.currentBall == 26)
                         factor = 2;
                     Setting.playerTicket += (theGift * factor);
@@ -440,7 +440,6 @@ public class BonusGame : MonoBehaviour
                 {
                     bonusGUI.transform.Find("win/win-table/ticket-icon").gameObject.SetActive(false);
                     bonusGUI.transform.Find("win/win-table/coin-icon").gameObject.SetActive(true);
-                    int factor = 1;
                     // Balls 22, 23, 25 and 26 double coin prizes; ticket prizes double only for 25
                     // and 26.
                     if(Setting.currentBall == 22 || Setting.currentBall == 23 || Setting.currentBall == 25 || Setting.currentBall == 26)
@@ -489,9 +488,8 @@ public class BonusGame : MonoBehaviour
                 if(!ticketMode)
                 {
                     GameObject.Find("SoundManager").GetComponent<SoundManager>().PlayCoinSound(0.5f * (effectSize+1));
-                    // Counts the coin label up from the old total; the start point uses theGift,
-                    // not the doubled amount added.
-                    StartCoroutine(CountCoins(Setting.lastCoins - theGift, Setting.lastCoins,  0.5f * (effectSize+1)));
+                    // Counts the coin label up from the old total.
+                    StartCoroutine(CountCoins(Setting.lastCoins - theGift * factor, Setting.lastCoins,  0.5f * (effectSize+1)));
                     bonusGUI.transform.Find("win/coin_particle").gameObject.SetActive(true); 
                 }
                 bonusGUI.transform.Find("ticket-button").gameObject.SetActive(true);

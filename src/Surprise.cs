@@ -15,8 +15,7 @@ public class Surprise : MonoBehaviour {
 	
 
     /// <summary>
-    /// Sparks keep emitting for time seconds; a second call before End schedules another End, so
-    /// the first one can stop them early.
+    /// Sparks keep emitting for time seconds; a second call replaces the pending End.
     /// </summary>
     public void PulseSquip(float time)
     {
@@ -25,6 +24,7 @@ public class Surprise : MonoBehaviour {
 
         soundManager.PlayOneShot(soundManager.surpriseSound);
 
+        CancelInvoke("End");
         Invoke("End", time);
     }
 

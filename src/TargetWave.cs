@@ -20,10 +20,9 @@ public class TargetWave : MonoBehaviour {
         if (isGoal) renderer.material.mainTexture = goalTexture;
         else        renderer.material.mainTexture = missTexture;
 
-        // Stops a running pulse by name; the coroutine was started from an IEnumerator, so this
-        // may not stop it.
+        // Started by name, so a new pulse stops the running one.
         StopCoroutine("Animate");
-        StartCoroutine(Animate(animTime));
+        StartCoroutine("Animate", animTime);
     }
 
     IEnumerator Animate(float animTime)

@@ -131,12 +131,10 @@ public class UserPrefs
 
 	public static void DeleteKey(string key)
 	{
-		// If both forms exist, only the encoded one goes, and the next Get migrates the plain one
-		// back.
+		// Both forms go, so the next Get cannot bring a plain one back.
 		if (PlayerPrefs.HasKey(secKey(key)))
 		{
 			PlayerPrefs.DeleteKey(secKey(key));
-			return;
 		}
 		PlayerPrefs.DeleteKey(key);
 	}

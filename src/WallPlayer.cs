@@ -76,8 +76,7 @@ public class WallPlayer : MonoBehaviour
 		// Scale grows 0.03 per player number. For example, playerNo 3 gives 0.99.
 		float single = 0.9f + (float)this.playerNo * 0.03f;
 		this._transform.localScale = new Vector3(single, single, single);
-		// The integer Range excludes its max, so this gives 0–14.
-		this.currentAnim = UnityEngine.Random.Range(0, 15);
+		this.currentAnim = UnityEngine.Random.Range(0, 16);
 		this._animation.Play(this.WPIdleAnims[this.currentAnim]);
 	}
 }

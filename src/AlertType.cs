@@ -1,0 +1,1 @@
+public enum AlertType { Question, Warning, Info, Coin }

@@ -1,0 +1,1 @@
+public enum BUTTON_STATE { PURCHASED = 1 }

@@ -1,0 +1,7 @@
+public class CoreMission
+{
+	public int missionID;
+	public string text;
+	public int hasTemp1;
+	public int hasTemp2;
+}

@@ -1,0 +1,1 @@
+public enum GameBonus { ExtraBall, ExtraTime, FactoryX2, FactoryX4, FactoryX6 }

@@ -1,0 +1,1 @@
+public enum MessageBoxType { None, YesNo, OkCancel, OnlyOk, OnlyCancel, Wait }

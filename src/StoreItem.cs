@@ -1,0 +1,5 @@
+public class StoreItem
+{
+	public int opened;
+	public string texture;
+}

@@ -2,7 +2,6 @@
 // Taps go to the script's object, e.g. `send Menu BtnSingle`, `send Menu BtnGameModes @GameModes/Arcade`,
 // `send Purchase BuyPack @mp100000`, `send MessageBox Ok`.
 using UnityEngine;
-using Prime31;
 using static SceneKit;
 
 public static class MenuScene
@@ -29,6 +28,17 @@ public static class MenuScene
 		return go;
 	}
 
+	// A window that popup_open shows and popup_close hides, by its scale, as the clips do.
+	static GameObject Popup(string path)
+	{
+		GameObject go = Anim(path);
+		Transform t = go.transform;
+		t.localScale = Vector3.zero;
+		go.animation.poses["popup_open"] = () => t.localScale = Vector3.one;
+		go.animation.poses["popup_close"] = () => t.localScale = Vector3.zero;
+		return go;
+	}
+
 	public static void Build()
 	{
 		AddSoundManager();
@@ -37,12 +47,10 @@ public static class MenuScene
 		MessageBoxPopup.Build();
 
 		MenuScript m = Add<MenuScript>("Menu");
-		GameObject menu = m.gameObject;
 		m.menuCamera = Add<UICamera>("Camera");
 
 		// 3D models: ball, stadium, the kicking player.
-		m.ball = Obj("Ball");
-		m.ball.AddComponent<Animation>();
+		m.ball = Anim("Ball");
 		m.ball.AddComponent<MeshRenderer>();
 		Add<ParticleSystem>("Ball/particle");
 		m.stadium = Obj("Stadium");
@@ -83,7 +91,7 @@ public static class MenuScene
 			Sprite("GameModes/" + mode + "/Lock", "lock");
 			Sprite("GameModes/" + mode + "/Sprite", "buy");
 		}
-		m.missions = Anim("Missions");
+		m.missions = Popup("Missions");
 		m.achievementScript = m.missions.AddComponent<Achievement>();
 		Add<UIGrid>("Missions/Scroll View/UIGrid").cellHeight = 100;
 		Add<ParticleSystem>("Missions/Scroll View/particle");
@@ -99,7 +107,7 @@ public static class MenuScene
 		}
 		m.cupsNew = Obj("Footer/BtnAchievement/CupsNew");
 		Label("Label", "", m.cupsNew);
-		m.settingPage = Anim("Settings");
+		m.settingPage = Popup("Settings");
 		m.musicButton = Obj("Settings/Music");
 		m.soundButton = Obj("Settings/Sound");
 		foreach (string b in new string[] { "Music", "Sound" })
@@ -125,14 +133,14 @@ public static class MenuScene
 		Sprite("Loading/Foreground", "bar").fillAmount = 0;
 		m.menuFooter = Add<MenuFooter>("Footer");
 		m.menuFooter.rateGift = Sprite("Footer/Rate/Gift", "gift").gameObject;
-		m.login = Anim("Login");
+		m.login = Popup("Login");
 		Sprite("Login/Popup/facebook-button/Sprite", "bonus");
 		Sprite("Login/Popup/google-button/Sprite", "bonus");
 		m.quitScreen = Add<QuitScreen>("QuitScreen");
 		m.quitImage = Add<UITexture>("QuitScreen/Image");
 
 		// Shop dialog, its prices and the sale packages.
-		PurchaseScript p = Anim("Purchase").AddComponent<PurchaseScript>();
+		PurchaseScript p = Popup("Purchase").AddComponent<PurchaseScript>();
 		p.menuScript = m;
 		p.storeScript = m.storeScript;
 		p.title = Label("Purchase/Title");
@@ -143,10 +151,10 @@ public static class MenuScene
 		System.Collections.Generic.List<UILabel> prices = new System.Collections.Generic.List<UILabel>();
 		foreach (string id in packs)
 			prices.Add(Label("Purchase/BuyList/" + id, id));
-		m.ticketScript = Anim("Ticket").AddComponent<TicketWidow>();
+		m.ticketScript = Popup("Ticket").AddComponent<TicketWidow>();
 		foreach (string id in tickets)
 			prices.Add(Label("Ticket/Popup/" + id, id));
-		m.salesWindowScript = Anim("SalesWindow").AddComponent<SalesWindow>();
+		m.salesWindowScript = Popup("SalesWindow").AddComponent<SalesWindow>();
 		Sprite("SalesWindow/Popup/bar", "bar");
 		prices.Add(Label("SalesWindow/Popup/ballcheap", "ballcheap"));
 		Sales sales = Sprite("ButtonSale", "sale").gameObject.AddComponent<Sales>();
@@ -180,7 +188,9 @@ public static class MenuScene
 		t.Ticketpopup.SetActive(false);
 		RewardPopupManager r = Add<RewardPopupManager>("RewardPopup");
 		r.popuppanel = Obj("RewardPopup/Panel");
-		r.popuppanel.AddComponent<TweenScale>();
+		TweenScale pop = r.popuppanel.AddComponent<TweenScale>();
+		pop.from = Vector3.zero;
+		pop.duration = 0.3f;
 		r.popuppanel.AddComponent<TweenAutoPlay>();
 		r.coinstext = Label("RewardPopup/Panel/Text");
 		r.Product = Sprite("RewardPopup/Panel/Product");

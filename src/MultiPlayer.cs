@@ -170,15 +170,12 @@ public class MultiPlayer : MonoBehaviour {
 		opponentName.text = opponent.playerName;
 		opponentScore.text = "0";
 		hud.SetActive(true);
-		Setting.multiMode = true;
 		Setting.currentMode = GameModes.MultiPlayer;
 		Debug.Log("MultiPlayer: match " + gameInfo.name + " against " + opponent.playerName);
-		if (menuScript != null) {
-			MessageBox.DismissAll();
+		if (menuScript != null)
 			menuScript.LoadLevel("Game");
-		} else {
+		else
 			Application.LoadLevel("Game");
-		}
 	}
 
 	// The opponent's score; at the match's end also the result: the winner is paid.

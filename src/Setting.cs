@@ -150,7 +150,7 @@ public static class Setting
 	{
 		MissionListItem m = activeMissions[i];
 		string n2 = m.number2.ToString();
-		return m.mission.text.Replace("[MODE]", Localization.Get(m.mode.ToString())).Replace("[X]", m.number1.ToString())
+		return Localization.Get(m.mission.text).Replace("[MODE]", Localization.Get(m.mode.ToString())).Replace("[X]", m.number1.ToString())
 			.Replace("[GK]", n2).Replace("[MT]", n2).Replace("[R]", n2);
 	}
 

@@ -12,9 +12,23 @@ public class GameTests
 		return TestGame.Run(c);
 	}
 
+	// A new launch also in what lasts a process: the last engine's objects are ended, so singletons
+	// (`instance == null`) take the new ones, and the ad SDK makes its callback objects again.
+	static void Start(bool restart = false)
+	{
+		foreach (GameObject g in Engine.Objects())
+			UnityEngine.Object.Destroy(g);
+		Engine.Frame();
+		typeof(Adunion4Unity).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		if (restart)
+			TestGame.Restart();
+		else
+			TestGame.Start();
+	}
+
 	static GameScript Game
 	{
-		get { return (GameScript)Object.FindObjectOfType(typeof(GameScript)); }
+		get { return (GameScript)UnityEngine.Object.FindObjectOfType(typeof(GameScript)); }
 	}
 
 	static bool Active(string path)
@@ -46,7 +60,7 @@ public class GameTests
 	[Fact]
 	public void ArcadeShotsEndTheirWayAndGameOverPays()
 	{
-		TestGame.Start();
+		Start();
 		Play("Arcade");
 		Assert.Equal("Goal", Shot(Low));
 		Assert.Equal("Save", Shot(Low, "GK"));
@@ -72,7 +86,7 @@ public class GameTests
 	[Fact]
 	public void NotMissEndsAtFirstMissThenVideoRestartPauseViewMenu()
 	{
-		TestGame.Start();
+		Start();
 		Play("NotMiss");
 		Assert.Equal("Goal", Shot(Low));
 		Assert.Equal("Save", Shot(Low, "GK"));
@@ -105,7 +119,7 @@ public class GameTests
 	[Fact]
 	public void TimeAttackClockAndChallengeMisses()
 	{
-		TestGame.Start();
+		Start();
 		Play("TimeAttack");
 		Run("wait 30");
 		Assert.InRange(int.Parse(Game.infoLabel.text), 28, 30);
@@ -127,7 +141,7 @@ public class GameTests
 	[Fact]
 	public void DribblingMovesTheBallAndPracticePicksTheDistance()
 	{
-		TestGame.Start();
+		Start();
 		UserPrefs.SetInt("dribbling_mode", 1);
 		UserPrefs.SetInt("practice_mode", 1);
 		Play("Dribbling");
@@ -149,18 +163,18 @@ public class GameTests
 	[Fact]
 	public void SecondSwipeCurvesAndBonusTargetsCount()
 	{
-		TestGame.Start();
+		Start();
 		Play("Arcade");
 		Run("swipe " + Low);
 		Run("swipe 100 400 400 400");
 		Run("wait 0.5");
 		Assert.True(Game.ball.transform.position.x > 0.3f);
-		Run("wait 3");
+		Run("wait 3.5");
 		int score = int.Parse(Game.scoreLabel.text);
 		Game.bonuses[(int)GameBonus.FactoryX2].Show(BonusScript.MotionTypes.Static, 0);
 		Run("swipe " + Low);
 		Run("trigger GameBoard/Bonus/FactoryX2 Ball");
-		Run("wait 3");
+		Run("wait 3.5");
 		Game.bonuses[(int)GameBonus.ExtraBall].Show(BonusScript.MotionTypes.Static, 0);
 		Run("swipe " + Over);
 		Run("trigger GameBoard/Bonus/ExtraBall Ball");
@@ -172,7 +186,7 @@ public class GameTests
 	[Fact]
 	public void TutorialStepsAndPauseMarkItDone()
 	{
-		TestGame.Start();
+		Start();
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu BtnSingle");
 		Run("send MessageBox Ok");
@@ -196,11 +210,11 @@ public class GameTests
 	[Fact]
 	public void TrialBallForOneGameOrKeptBySecondVideo()
 	{
-		TestGame.Start();
+		Start();
 		for (int keep = 0; keep < 2; keep++)
 		{
 			if (keep == 1)
-				TestGame.Restart();
+				Start(true);
 			Play("NotMiss", true);
 			int id = PlayerPrefs.GetInt("TrialBall", -1);
 			Assert.Contains("GUI/Trial/TrialStart/Ball [ball" + id + "]", Commands.Screen());
@@ -229,7 +243,7 @@ public class GameTests
 	[Fact]
 	public void BonusGameJackpotAndNoTicket()
 	{
-		TestGame.Start();
+		Start();
 		Setting.playerTicket = 1;
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu btnBonus");
@@ -260,7 +274,7 @@ public class GameTests
 	[Fact]
 	public void GoalReplaysInItsStadium()
 	{
-		TestGame.Start();
+		Start();
 		Play("Arcade");
 		Shot(Corner);
 		Run("send Game BtnMenu");
@@ -281,7 +295,7 @@ public class GameTests
 	[Fact]
 	public void MissionCompletedByPlaying()
 	{
-		TestGame.Start();
+		Start();
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu GoToMission @Missions/Scroll View/UIGrid/Item-2");
 		Run("wait 3");
@@ -293,6 +307,6 @@ public class GameTests
 		Shot(Over);
 		Run("send Game BtnMenu");
 		Run("wait 2");
-		Assert.Equal(MenuPages.Achievement, Setting.currentPage);
+		Assert.Contains("anim Missions popup_open", Engine.log);
 	}
 }

@@ -7,6 +7,7 @@ public class MenuTests
 	static MenuScript Menu { get { return Engine.Find("Menu").GetComponent<MenuScript>(); } }
 	static SoundManager Sound { get { return Engine.Find("SoundManager").GetComponent<SoundManager>(); } }
 	static string Run(string c) { return TestGame.Run(c); }
+	static string Text(string path) { return Engine.Find(path).GetComponent<UILabel>().text; }
 
 	[Fact]
 	public void HomeSettingsBackAndReset()
@@ -24,13 +25,15 @@ public class MenuTests
 		Run("send Menu ToggleSound");
 		Run("send Menu ToggleMusic");
 		Assert.Equal(0f, Sound.GetComponents<AudioSource>()[1].volume);
+		Run("send Menu BtnGetCoins");
+		Assert.Contains("sound beepSound 0", Engine.log);
 		TestGame.Restart();
 		Assert.Equal(0f, Sound.soundsVolume);
 		Assert.Equal(0f, Sound.musicVolume);
-		Assert.Contains("Settings/Sound/Off: Sound off", Commands.Screen());
 
 		Run("send Menu BtnSetting");
 		Assert.Equal(MenuPages.Setting, Menu.currentPage);
+		Assert.Contains("Settings/Sound/Off: Sound off", Commands.Screen());
 		Engine.KeyUp(KeyCode.Escape);
 		Engine.Frame();
 		Assert.Equal(MenuPages.Home, Menu.currentPage);
@@ -58,6 +61,28 @@ public class MenuTests
 		Assert.Contains("quit the game", Commands.Screen());
 		Run("send MessageBox Ok");
 		Assert.True(Engine.quitRequested);
+	}
+
+	[Fact]
+	public void MessageBoxAnswerRunsOnceAndMayShowTheNext()
+	{
+		TestGame.Start();
+		int runs = 0;
+		MessageBox.Show("DailyGift", MessageBoxType.OnlyOk, AlertType.Info);
+		MessageBox.messageOk += () =>
+		{
+			runs++;
+			MessageBox.Show("FreeGift", MessageBoxType.OnlyOk, AlertType.Info);
+			MessageBox.messageOk += () => runs += 10;
+		};
+		Run("send MessageBox Ok");
+		Assert.Equal(1, runs);
+		Assert.Contains("MessageBox/Popup/Label: Free gift", Commands.Screen());
+		Run("send MessageBox Ok");
+		Run("send MessageBox Ok");
+		Assert.Equal(11, runs);
+		Assert.Equal(MessageBoxType.None, MessageBox.messageType);
+		Assert.DoesNotContain("MessageBox/Popup", Commands.Screen());
 	}
 
 	[Fact]
@@ -135,8 +160,8 @@ public class MenuTests
 
 		Run("send GoogleIABManager billingSupported");
 		Run("wait 0.1");
-		Assert.Contains("Purchase/BuyList/mp250000: $1.99", Commands.Screen());
-		Assert.Contains("Ticket/Popup/ticket5: $0.99", Commands.Screen());
+		Assert.Equal("$1.99", Text("Purchase/BuyList/mp250000"));
+		Assert.Equal("$0.99", Text("Ticket/Popup/ticket5"));
 	}
 
 	[Fact]
@@ -169,9 +194,8 @@ public class MenuTests
 		Setting.currentSalePackage = SalePackage.CoinPack;
 		Setting.salePackageEndTime = (int)System.DateTime.Now.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds + 2;
 		TestGame.Restart();
-		string screen = Commands.Screen();
-		Assert.Matches("ButtonSale/CoinPack/time-label: 00:00:0[12]", screen);
-		Assert.Matches("SalesWindow/CoinPack/time-label: 00:00:0[12]", screen);
+		Assert.Matches("ButtonSale/CoinPack/time-label: 00:00:0[12]", Commands.Screen());
+		Assert.Matches("00:00:0[12]", Text("SalesWindow/CoinPack/time-label"));
 		System.Threading.Thread.Sleep(2100);
 		Run("wait 1.1");
 		Assert.False(Engine.Find("ButtonSale/CoinPack").activeSelf);

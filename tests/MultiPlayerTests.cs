@@ -81,7 +81,7 @@ public class MultiPlayerTests : IDisposable
 	void LogIn(string button)
 	{
 		TestGame.Run("send Menu " + button);
-		Until(() => Setting.multiMode);
+		Until(() => MessageBox.messageType == MessageBoxType.None);
 		TestGame.Run("send Menu BtnPlay");
 	}
 
@@ -152,6 +152,15 @@ public class MultiPlayerTests : IDisposable
 	}
 
 	[Fact]
+	public void ADroppedConnectionShowsItsMessage()
+	{
+		Start();
+		LogIn("BtnMulti");
+		MatchServer.Stop();
+		Until(() => Shows(Localization.Get("MPConnClosed")));
+	}
+
+	[Fact]
 	public void AnOutdatedClientIsToldToUpdate()
 	{
 		Start();
@@ -169,6 +178,7 @@ public class MultiPlayerTests : IDisposable
 		Engine.KeyUp(KeyCode.Escape);
 		Engine.Frame();
 		Assert.False(TournamentUI.isTournamentOpen);
+		Thread.Sleep(300);
 		Raw("tour");
 		Assert.Equal("Rawbot", Expect("tour")["n0"]);
 		TestGame.Run("send Menu BtnPlay");
@@ -176,6 +186,7 @@ public class MultiPlayerTests : IDisposable
 		Assert.Equal("Player", Expect("tour")["n1"]);
 		Until(() => Application.loadedLevelName == "Game");
 		Raw("done", "s", "90");
+		Until(() => Shows("OpponentScore: 90"));
 		TestGame.Run("wait 62");
 		Until(() => Shows("MultiOver"));
 		Assert.True(((GameScript)UnityEngine.Object.FindObjectOfType(typeof(GameScript))).tourEnded);

@@ -129,7 +129,7 @@ public class SettingTests
 		Setting.missionIndex = 9;
 		Setting.GetNewForCompleteds();
 		// Entry 14: the goalkeeper template with number1 2, number2 1, in Time Attack.
-		Assert.Equal(Localization.Get("TimeAttack") + " MODUNDA 1. KALECİYE 2 GOL AT", Setting.GetMissionText(0));
+		Assert.Equal("Score 2 goals against keeper 1 in " + Localization.Get("TimeAttack") + " mode", Setting.GetMissionText(0));
 	}
 
 	[Fact]

@@ -127,7 +127,8 @@ public static class MatchServer
 				c.name = p["name"];
 				if (p["t"] == "login")
 					Send(c, P("t", "login", "msg", notice));
-				Bracket();
+				else if (c.inTour)
+					Bracket();
 				break;
 			case "rooms":
 				Dictionary<string, string> d = P("t", "rooms", "n", roomNames.Length);

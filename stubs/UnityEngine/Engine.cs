@@ -31,6 +31,8 @@ namespace UnityEngine
 
 		public static void Reset(string persistentDataPath)
 		{
+			// Objects of the old run die silently, so singletons kept in statics read as null.
+			foreach (var g in all.Concat(assets.Values.OfType<GameObject>().SelectMany(Tree)).ToList()) { g.dead = true; g.comps.ForEach(c => c.dead = true); }
 			foreach (var l in new IList[] { all, behaviours, cos, invokes, destroys, later, pending }) l.Clear();
 			scenes.Clear(); prefabs.Clear(); assets.Clear(); log.Clear();
 			building = assetBuild = frame = 0; time = realtime = fixedAcc = 0; nextLevel = null; quitRequested = false;
@@ -237,7 +239,7 @@ namespace UnityEngine
 			switch (v)
 			{
 				case Object o: return map.TryGetValue(o, out var x) ? x : o;
-				case Array a when !a.GetType().GetElementType().IsPrimitive:
+				case Array a:
 					var r = (Array)a.Clone();
 					for (int i = 0; i < r.Length; i++) r.SetValue(Map(r.GetValue(i), map), i);
 					return r;

@@ -8,12 +8,12 @@ namespace UnityEngine
 {
 	public enum TextureFormat { RGBA32 = 4 }
 
-	public class Texture : Object { public int width, height; }
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
 		byte[] data = new byte[0];
-		public Texture2D(int w, int h) { width = w; height = h; }
+		public Texture2D(int w, int h) { }
 		public Texture2D(int w, int h, TextureFormat f, bool mip) : this(w, h) { }
 		public bool LoadImage(byte[] b) { data = b; return true; }
 		public byte[] EncodeToPNG() => data;
@@ -65,7 +65,7 @@ namespace UnityEngine
 		public bool useGravity = true, isKinematic;
 	}
 
-	public class Collider : Component { public bool enabled = true, isTrigger; }
+	public class Collider : Component { public bool enabled = true; }
 	public class BoxCollider : Collider { }
 	public class SphereCollider : Collider { }
 	public class CapsuleCollider : Collider { }
@@ -95,7 +95,9 @@ namespace UnityEngine
 		public string lastClip;
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationState this[string n] { get { if (!states.TryGetValue(n, out var s)) states[n] = s = new AnimationState(); return s; } }
-		public bool Play(string n) { lastClip = n; Engine.Write("anim " + name + " " + n); return true; }
+		// The pose a clip ends in, given by the scene (clips themselves do not play).
+		public Dictionary<string, Action> poses = new Dictionary<string, Action>();
+		public bool Play(string n) { lastClip = n; Engine.Write("anim " + name + " " + n); if (poses.TryGetValue(n, out var p)) p(); return true; }
 		public bool Play() => Play("");
 		public void CrossFade(string n, float fade = 0.3f) => Play(n);
 		public void Stop() { }
@@ -108,7 +110,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop, mute;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		static void Log(AudioClip c, float v) => Engine.Write("sound " + (c ? c.name : "null") + " " + v.ToString(CultureInfo.InvariantCulture));
 		public void Play() { isPlaying = true; Log(clip, volume); }

@@ -32,19 +32,17 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; }
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] types)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform();
 			Engine.Created(this);
 			Engine.Attach(this, transform);
-			foreach (var t in types) AddComponent(t);
 		}
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool v) { if (active != v) { active = v; Engine.Activation(this); } }
-		public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
 		public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 		public T[] GetComponentsInChildren<T>(bool inactive = false) => Engine.Tree(this).Where(g => inactive || g.activeInHierarchy).SelectMany(g => g.comps).OfType<T>().ToArray();
@@ -67,7 +65,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T[] GetComponentsInChildren<T>(bool inactive = false) => gameObject.GetComponentsInChildren<T>(inactive);

@@ -55,7 +55,6 @@ namespace UnityEngine
 
 		// The frame loop stays single-threaded: asking whether a request is done waits for it.
 		public bool isDone { get { task.Wait(); return true; } }
-		public float progress => isDone ? 1 : 0;
 		public string error => isDone ? _error : null;
 		public byte[] bytes => isDone ? _bytes ?? new byte[0] : null;
 		public string text => Encoding.UTF8.GetString(bytes);

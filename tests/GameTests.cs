@@ -12,20 +12,6 @@ public class GameTests
 		return TestGame.Run(c);
 	}
 
-	// A new launch also in what lasts a process: the last engine's objects are ended, so singletons
-	// (`instance == null`) take the new ones, and the ad SDK makes its callback objects again.
-	static void Start(bool restart = false)
-	{
-		foreach (GameObject g in Engine.Objects())
-			UnityEngine.Object.Destroy(g);
-		Engine.Frame();
-		typeof(Adunion4Unity).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		if (restart)
-			TestGame.Restart();
-		else
-			TestGame.Start();
-	}
-
 	static GameScript Game
 	{
 		get { return (GameScript)UnityEngine.Object.FindObjectOfType(typeof(GameScript)); }
@@ -60,14 +46,14 @@ public class GameTests
 	[Fact]
 	public void ArcadeShotsEndTheirWayAndGameOverPays()
 	{
-		Start();
+		TestGame.Start();
 		Play("Arcade");
-		Assert.Equal("Goal", Shot(Low));
-		Assert.Equal("Save", Shot(Low, "GK"));
-		Assert.Equal("Goal", Shot(Low, "direk_collider"));
-		Assert.Equal("Wall", Shot(Low, "WP"));
-		Assert.Equal("Miss", Shot(Over));
-		Assert.Equal("Goal", Shot(Corner));
+		Assert.Equal(Localization.Get("Goal"), Shot(Low));
+		Assert.Equal(Localization.Get("Save"), Shot(Low, "GK"));
+		Assert.Equal(Localization.Get("Goal"), Shot(Low, "direk_collider"));
+		Assert.Equal(Localization.Get("Wall"), Shot(Low, "WP"));
+		Assert.Equal(Localization.Get("Miss"), Shot(Over));
+		Assert.Equal(Localization.Get("Goal"), Shot(Corner));
 		Assert.Contains("GUI/Game/Board/Score: 160\nGUI/Game/Board/Info: 4", Commands.Screen());
 		int coins = Setting.lastCoins, xp = Setting.playerXP;
 		for (int i = 0; i < 4; i++)
@@ -86,10 +72,10 @@ public class GameTests
 	[Fact]
 	public void NotMissEndsAtFirstMissThenVideoRestartPauseViewMenu()
 	{
-		Start();
+		TestGame.Start();
 		Play("NotMiss");
-		Assert.Equal("Goal", Shot(Low));
-		Assert.Equal("Save", Shot(Low, "GK"));
+		Assert.Equal(Localization.Get("Goal"), Shot(Low));
+		Assert.Equal(Localization.Get("Save"), Shot(Low, "GK"));
 		Run("wait 1");
 		Assert.True(Active("GUI/GameOver"));
 		Run("send Game BtnOnclickVideo");
@@ -119,7 +105,7 @@ public class GameTests
 	[Fact]
 	public void TimeAttackClockAndChallengeMisses()
 	{
-		Start();
+		TestGame.Start();
 		Play("TimeAttack");
 		Run("wait 30");
 		Assert.InRange(int.Parse(Game.infoLabel.text), 28, 30);
@@ -141,7 +127,7 @@ public class GameTests
 	[Fact]
 	public void DribblingMovesTheBallAndPracticePicksTheDistance()
 	{
-		Start();
+		TestGame.Start();
 		UserPrefs.SetInt("dribbling_mode", 1);
 		UserPrefs.SetInt("practice_mode", 1);
 		Play("Dribbling");
@@ -163,7 +149,7 @@ public class GameTests
 	[Fact]
 	public void SecondSwipeCurvesAndBonusTargetsCount()
 	{
-		Start();
+		TestGame.Start();
 		Play("Arcade");
 		Run("swipe " + Low);
 		Run("swipe 100 400 400 400");
@@ -186,16 +172,16 @@ public class GameTests
 	[Fact]
 	public void TutorialStepsAndPauseMarkItDone()
 	{
-		Start();
+		TestGame.Start();
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu BtnSingle");
 		Run("send MessageBox Ok");
 		Run("wait 3");
-		Assert.Contains("GUI/Tutorial/Label: Tutorial1", Commands.Screen());
+		Assert.Contains("GUI/Tutorial/Label: Swipe up to shoot", Commands.Screen());
 		Run("swipe " + Low);
-		Assert.Contains("GUI/Tutorial/Label: Tutorial2", Commands.Screen());
+		Assert.Contains("GUI/Tutorial/Label: Swipe again", Commands.Screen());
 		Run("wait 1.5");
-		Assert.Contains("GUI/Tutorial/Label: Tutorial3", Commands.Screen());
+		Assert.Contains("GUI/Tutorial/Label: Well done!", Commands.Screen());
 		Run("wait 5");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Equal(1, UserPrefs.GetInt("Tutorial", 0));
@@ -210,11 +196,11 @@ public class GameTests
 	[Fact]
 	public void TrialBallForOneGameOrKeptBySecondVideo()
 	{
-		Start();
+		TestGame.Start();
 		for (int keep = 0; keep < 2; keep++)
 		{
 			if (keep == 1)
-				Start(true);
+				TestGame.Restart();
 			Play("NotMiss", true);
 			int id = PlayerPrefs.GetInt("TrialBall", -1);
 			Assert.Contains("GUI/Trial/TrialStart/Ball [ball" + id + "]", Commands.Screen());
@@ -243,7 +229,7 @@ public class GameTests
 	[Fact]
 	public void BonusGameJackpotAndNoTicket()
 	{
-		Start();
+		TestGame.Start();
 		Setting.playerTicket = 1;
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu btnBonus");
@@ -264,7 +250,7 @@ public class GameTests
 				Run("wait 3");
 			}
 		Run("wait 3");
-		Assert.Contains("GUI/BonusGUI/win/win-table/title: jackpot", Commands.Screen());
+		Assert.Contains("GUI/BonusGUI/win/win-table/title: JACKPOT!", Commands.Screen());
 		Assert.Equal(coins + 250000, Setting.lastCoins);
 		Assert.Equal(1, UserPrefs.GetInt("Achievement1", 0));
 		Run("send GameBoard/BonusBoard ButtonPlay");
@@ -274,7 +260,7 @@ public class GameTests
 	[Fact]
 	public void GoalReplaysInItsStadium()
 	{
-		Start();
+		TestGame.Start();
 		Play("Arcade");
 		Shot(Corner);
 		Run("send Game BtnMenu");
@@ -285,7 +271,7 @@ public class GameTests
 		Run("send Replays BtnReplayItem @Replays/List/Offset/0");
 		Run("wait 4");
 		Assert.True(Active("GameBoard/Stadiums/Stadium2") && !Active("GameBoard/Stadiums/Stadium0"));
-		Assert.Equal("Goal", Game.messageLabel.text);
+		Assert.Equal(Localization.Get("Goal"), Game.messageLabel.text);
 		Assert.Equal(1, UserPrefs.GetInt("ReplayCount", 0));
 		Run("wait 3");
 		Assert.Equal("Menu", Application.loadedLevelName);
@@ -295,7 +281,7 @@ public class GameTests
 	[Fact]
 	public void MissionCompletedByPlaying()
 	{
-		Start();
+		TestGame.Start();
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu GoToMission @Missions/Scroll View/UIGrid/Item-2");
 		Run("wait 3");

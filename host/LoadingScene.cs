@@ -9,7 +9,7 @@ public static class LoadingScene
 		GameObject keep = SceneKit.Add<DontDestoryObject>("DontDestoryObject").gameObject;
 		string[] payIds = new string[64];
 		for (int i = 0; i < payIds.Length; i++)
-			payIds[i] = "pay_" + i;
+			payIds[i] = "pay" + i;
 		SceneKit.Add<BillingManager>("BillingManager", keep).payStringId = payIds;
 		AdController ads = SceneKit.Add<AdController>("AdController", keep);
 		ads.MenuDelayTime = 2f;

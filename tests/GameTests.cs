@@ -231,6 +231,7 @@ public class GameTests
 	{
 		TestGame.Start();
 		Setting.playerTicket = 1;
+		Setting.currentBall = 22;
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu btnBonus");
 		Run("wait 3");
@@ -242,19 +243,42 @@ public class GameTests
 		Run("send GameBoard/BonusBoard ButtonPlay");
 		Assert.Equal(0, Setting.playerTicket);
 		int coins = Setting.lastCoins;
+		UILabel count = Engine.Find("GUI/BonusGUI/ticket-button/coin-button/Label").GetComponent<UILabel>();
+		count.text = "";
 		for (int k = 1; k < 13; k++)
 			if (Engine.Find("GameBoard/BonusBoard/item-" + k + "/item/text").GetComponent<TextMesh>().text == "250,000")
 			{
 				Run("swipe " + Low);
 				Run("trigger GameBoard/BonusBoard/item-" + k + " Ball");
-				Run("wait 3");
+				for (int n = 0; n < 200 && count.text == ""; n++)
+					Engine.Frame();
 			}
+		// Ball 22 doubles the prize; the count starts from the old total.
+		Assert.InRange(int.Parse(count.text), coins, coins + 10000);
 		Run("wait 3");
 		Assert.Contains("GUI/BonusGUI/win/win-table/title: JACKPOT!", Commands.Screen());
-		Assert.Equal(coins + 250000, Setting.lastCoins);
+		Assert.Equal(coins + 500000, Setting.lastCoins);
 		Assert.Equal(1, UserPrefs.GetInt("Achievement1", 0));
 		Run("send GameBoard/BonusBoard ButtonPlay");
 		Assert.True(Active("GUI/TicketPanel/Panel"));
+	}
+
+	[Fact]
+	public void RepeatedEffectsAreNotCutShort()
+	{
+		TestGame.Start();
+		Play("Arcade");
+		for (int i = 0; i < 30; i++)
+			Run("collide GameBoard/Ball WP 20");
+		Assert.Contains("sound wallSound2 0.5", Engine.log);
+		Game.surprise.PulseSquip(2);
+		Game.targetWave.Pulse(Vector3.zero, 2, true);
+		Engine.Wait(1);
+		Game.surprise.PulseSquip(2);
+		Game.targetWave.Pulse(Vector3.zero, 2, true);
+		Engine.Wait(1.6f);
+		Assert.True(Game.surprise.sparks1.emit);
+		Assert.Equal(0.6f, Game.targetWave.transform.localScale.x, 3);
 	}
 
 	[Fact]

@@ -1,14 +1,10 @@
 // Scene 2 "Game": the pitch (ball, keeper, wall, goal, bonus targets, bonus board) and the in-game
 // GUI, with the fields the editor's scene wires. The goal line is at z = 20, the ball at the origin.
 using UnityEngine;
+using static SceneKit;
 
 public static class GameScene
 {
-	static T Add<T>(string path, GameObject root) where T : Component
-	{
-		return SceneKit.Add<T>(path, root);
-	}
-
 	static GameObject Off(string path, GameObject root)
 	{
 		GameObject go = SceneKit.Obj(path, root);

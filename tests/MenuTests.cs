@@ -13,14 +13,11 @@ public class MenuTests
 	public void HomeSettingsBackAndReset()
 	{
 		TestGame.Start();
-		Setting.lastCoins = 1234;
-		Setting.playerTicket = 3;
-		Setting.SaveData();
-		TestGame.Restart();
 		string screen = Commands.Screen();
-		Assert.Contains("Header/Coins: 1,234", screen);
-		Assert.Contains("Header/Tickets: 3", screen);
+		Assert.Contains("Player/Name: Player", screen);
 		Assert.Contains("Player/RankNo: 1", screen);
+		Assert.Contains("Header/Coins: 0", screen);
+		Assert.Contains("Header/Tickets: 0", screen);
 
 		Run("send Menu ToggleSound");
 		Run("send Menu ToggleMusic");
@@ -49,11 +46,16 @@ public class MenuTests
 		Assert.Equal(MessageBoxType.None, MessageBox.messageType);
 		Assert.Equal(0, UserPrefs.GetInt("Tutorial", 0));
 
+		Setting.lastCoins = 700;
+		Setting.storeBall[2].opened = 1;
+		Setting.GetNewForCompleteds();
 		Run("send Menu BtnReset");
 		Assert.Equal(MessageBoxType.YesNo, MessageBox.messageType);
 		Run("send MessageBox Ok");
 		Run("wait 0.5");
-		Assert.Equal(0, Setting.lastCoins);
+		Assert.Equal("0", Text("Header/Coins"));
+		Assert.Equal(0, Setting.storeBall[2].opened);
+		Assert.Equal(0, Setting.missionIndex);
 		Assert.Equal(1f, Sound.soundsVolume);
 
 		Engine.KeyUp(KeyCode.Escape);

@@ -6,15 +6,7 @@ public class SettingTests
 {
 	static MenuScript Menu()
 	{
-		foreach (GameObject o in Engine.Objects())
-			if (o.GetComponent<MenuScript>() != null)
-				return o.GetComponent<MenuScript>();
-		return null;
-	}
-
-	static string PathOf(Transform t)
-	{
-		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		return Engine.Find("Menu").GetComponent<MenuScript>();
 	}
 
 	static Transform Item(int n)
@@ -25,7 +17,7 @@ public class SettingTests
 	// The host's tap on a mission's skip or reward button.
 	static void Tap(int n)
 	{
-		TestGame.Run("send " + PathOf(Menu().transform) + " SkipOrReward @" + PathOf(Item(n)));
+		TestGame.Run("send Menu SkipOrReward @Missions/Scroll View/UIGrid/Item-" + n);
 	}
 
 	[Fact]
@@ -58,21 +50,6 @@ public class SettingTests
 		Assert.Equal("4", Menu().ticketsLabel.text);
 		Assert.False(PlayerPrefs.HasKey("Tickets"));
 		Assert.True(UserPrefs.HasKey("Tickets"));
-	}
-
-	[Fact]
-	public void ResetAndYesWipesAll()
-	{
-		TestGame.Start();
-		Setting.lastCoins = 700;
-		Setting.storeBall[2].opened = 1;
-		Setting.GetNewForCompleteds();
-		TestGame.Run("send " + PathOf(Menu().transform) + " BtnReset");
-		MessageBox.Ok();
-		Engine.Wait(0.5f);
-		Assert.Equal("0", Menu().coinsLabel.text);
-		Assert.Equal(0, Setting.storeBall[2].opened);
-		Assert.Equal(0, Setting.missionIndex);
 	}
 
 	[Fact]

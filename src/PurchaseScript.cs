@@ -198,8 +198,8 @@ public class PurchaseScript : MonoBehaviour {
 
 	public int GetPurchaseId(string product) {
 		int retVal = -1;
-		if (ProductNameID.TryGetValue(product, out retVal)) {
-			
+		if (!ProductNameID.TryGetValue(product, out retVal)) {
+			retVal = -1;
 		}
 		return retVal;
 	}

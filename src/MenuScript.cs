@@ -398,7 +398,7 @@ public class MenuScript : MonoBehaviour
         float inc = ((to - from) / step) * 1f;
         for (var i = 0; i < step; i++)
         {
-            bar.fillAmount += inc;
+            bar.fillAmount = from + inc * (i + 1);
             yield return new WaitForEndOfFrame();
         }
         if (to == 1)

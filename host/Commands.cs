@@ -34,6 +34,13 @@ public static class Commands
 					target.SendMessage(a[2], arg);
 				Engine.Frame();
 				return "";
+			case "type":
+				GameObject field = Engine.Find(a[1]);
+				if (field == null || field.GetComponent<UILabel>() == null)
+					return "no label " + a[1];
+				field.GetComponent<UILabel>().text = string.Join(" ", a, 2, a.Length - 2);
+				Engine.Frame();
+				return "";
 			case "swipe":
 				Engine.Swipe(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])));
 				return "";
@@ -48,7 +55,7 @@ public static class Commands
 			case "screen":
 				return Screen();
 		}
-		return "unknown command: " + a[0] + " (wait, send, swipe, collide, trigger, screen, quit)";
+		return "unknown command: " + a[0] + " (wait, send, type, swipe, collide, trigger, screen, quit)";
 	}
 
 	static string PathOf(Transform t)

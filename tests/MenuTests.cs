@@ -19,12 +19,20 @@ public class MenuTests
 		Assert.Contains("Header/Coins: 0", screen);
 		Assert.Contains("Header/Tickets: 0", screen);
 
+		Run("type Player/Name Ann");
+		Run("send Menu PlayerNameChanged");
 		Run("send Menu ToggleSound");
 		Run("send Menu ToggleMusic");
 		Assert.Equal(0f, Sound.GetComponents<AudioSource>()[1].volume);
 		Run("send Menu BtnGetCoins");
 		Assert.Contains("sound beepSound 0", Engine.log);
+		Setting.playerXP = 2500;
+		Setting.playerRank = 3;
+		Setting.SaveData();
 		TestGame.Restart();
+		Run("wait 1");
+		Assert.Contains("Player/Name: Ann", Commands.Screen());
+		Assert.Contains("xpbar fill 0.50", Commands.Screen());
 		Assert.Equal(0f, Sound.soundsVolume);
 		Assert.Equal(0f, Sound.musicVolume);
 
@@ -140,6 +148,8 @@ public class MenuTests
 	public void ShopFamiliesFreeCoinsAndPrices()
 	{
 		TestGame.Start();
+		Run("send Purchase BtnJersey 8");
+		Assert.Equal(0, UserPrefs.GetInt("dribbling_mode", 0));
 		Setting.currentSalePackage = SalePackage.StarterPack;
 		Run("send Purchase BuyPack @mp250000");
 		Assert.Equal(250000, Setting.lastCoins);

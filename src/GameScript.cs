@@ -95,10 +95,16 @@ public class GameScript : MonoBehaviour {
 
 	/// <summary>
 	/// state: the intro runs and no shot may start; keepGui leaves the GUI board as it is;
-	/// hidePause hides the pause button. Ending it readies the camera behind the ball.
+	/// hidePause hides the pause button. Ending it readies the camera behind the ball, and after a
+	/// won bonus board (a new paid round) the ball.
 	/// </summary>
 	public void Intro (bool state, bool keepGui, bool hidePause) {
 		gameIntro = state;
+		if (!state && Setting.gameEnded)
+		{
+			Setting.gameEnded = false;
+			Ready();
+		}
 		if (!keepGui)
 			guiBoard.SetActive(!state);
 		pauseBtn.SetActive(!hidePause);

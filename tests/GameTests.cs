@@ -230,7 +230,7 @@ public class GameTests
 	public void BonusGameJackpotAndNoTicket()
 	{
 		TestGame.Start();
-		Setting.playerTicket = 1;
+		Setting.playerTicket = 2;
 		Setting.currentBall = 22;
 		PlayerPrefs.SetInt("Firstgame", 0);
 		Run("send Menu btnBonus");
@@ -241,7 +241,7 @@ public class GameTests
 			f = new System.Random(++seed).Next(0, 1000);
 		Random.seed = seed;
 		Run("send GameBoard/BonusBoard ButtonPlay");
-		Assert.Equal(0, Setting.playerTicket);
+		Assert.Equal(1, Setting.playerTicket);
 		int coins = Setting.lastCoins;
 		UILabel count = Engine.Find("GUI/BonusGUI/ticket-button/coin-button/Label").GetComponent<UILabel>();
 		count.text = "";
@@ -259,6 +259,10 @@ public class GameTests
 		Assert.Contains("GUI/BonusGUI/win/win-table/title: JACKPOT!", Commands.Screen());
 		Assert.Equal(coins + 500000, Setting.lastCoins);
 		Assert.Equal(1, UserPrefs.GetInt("Achievement1", 0));
+		// The next paid round plays.
+		Run("send GameBoard/BonusBoard ButtonPlay");
+		Run("swipe " + Low);
+		Assert.False(Setting.shootEnded);
 		Run("send GameBoard/BonusBoard ButtonPlay");
 		Assert.True(Active("GUI/TicketPanel/Panel"));
 	}

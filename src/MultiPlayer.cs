@@ -104,6 +104,12 @@ public class MultiPlayer : MonoBehaviour {
 				Connection.Close();
 				if (menuScript != null)
 					menuScript.ConError();
+				else {
+					// In a match: it ends, and OK goes back to the menu.
+					Setting.gameEnded = true;
+					MessageBox.Show("MPConnClosed", MessageBoxType.OnlyOk, AlertType.Warning);
+					MessageBox.messageOk += ExitGame;
+				}
 				return;
 			}
 			Debug.Log("MultiPlayer < " + line);
@@ -127,7 +133,11 @@ public class MultiPlayer : MonoBehaviour {
 			ListRooms(p);
 			break;
 		case "start":
-			StartMatch(p);
+			// In the Game scene the next tournament round waits while the won round's result shows.
+			if (menuScript == null)
+				StartCoroutine(NextRound(p));
+			else
+				StartMatch(p);
 			break;
 		case "score":
 		case "end":
@@ -176,6 +186,12 @@ public class MultiPlayer : MonoBehaviour {
 			menuScript.LoadLevel("Game");
 		else
 			Application.LoadLevel("Game");
+	}
+
+	IEnumerator NextRound (Hashtable p) {
+		yield return new WaitForSeconds(3);
+		if (Connection.isConnected())
+			StartMatch(p);
 	}
 
 	// The opponent's score; at the match's end also the result: the winner is paid.

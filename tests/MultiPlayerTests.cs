@@ -47,18 +47,28 @@ public class MultiPlayerTests : IDisposable
 
 	void Raw(string type, params string[] pairs)
 	{
+		Raw(raw, type, pairs);
+	}
+
+	static void Raw(TcpClient client, string type, params string[] pairs)
+	{
 		Packet p = new Packet(type);
 		for (int i = 0; i < pairs.Length; i += 2)
 			p.Set(pairs[i], pairs[i + 1]);
-		raw.GetStream().Write(Encoding.UTF8.GetBytes(p.ToJson()));
+		client.GetStream().Write(Encoding.UTF8.GetBytes(p.ToJson()));
 	}
 
 	// The raw client's next line of that type.
 	Hashtable Expect(string type)
 	{
+		return Expect(rawIn, type);
+	}
+
+	static Hashtable Expect(StreamReader input, string type)
+	{
 		Hashtable h;
 		do
-			h = (Hashtable)OldPrime31.Json.jsonDecode(rawIn.ReadLine());
+			h = (Hashtable)OldPrime31.Json.jsonDecode(input.ReadLine());
 		while ((string)h["t"] != type);
 		return h;
 	}
@@ -161,6 +171,18 @@ public class MultiPlayerTests : IDisposable
 	}
 
 	[Fact]
+	public void ADroppedConnectionMidMatchEndsItBackToTheMenu()
+	{
+		Start();
+		Join();
+		MatchServer.Stop();
+		Until(() => Shows(Localization.Get("MPConnClosed")));
+		Assert.True(Setting.gameEnded);
+		TestGame.Run("send MessageBox Ok");
+		Until(() => Application.loadedLevelName == "Menu");
+	}
+
+	[Fact]
 	public void AnOutdatedClientIsToldToUpdate()
 	{
 		Start();
@@ -191,5 +213,35 @@ public class MultiPlayerTests : IDisposable
 		Until(() => Shows("MultiOver"));
 		Assert.True(((GameScript)UnityEngine.Object.FindObjectOfType(typeof(GameScript))).tourEnded);
 		Assert.Equal("0", Expect("tour")["s1"]);
+	}
+
+	[Fact]
+	public void AWonRoundShowsItsResultThenTheNextRoundLoads()
+	{
+		Start();
+		// Ann and Bob play Match1 first: Bob waits in the semi-final.
+		TcpClient ann = new TcpClient("127.0.0.1", port), bob = new TcpClient("127.0.0.1", port);
+		StreamReader annIn = new StreamReader(ann.GetStream()), bobIn = new StreamReader(bob.GetStream());
+		Raw(ann, "login", "id", "a1", "name", "Ann", "rank", "1", "ver", "100");
+		Raw(ann, "tour");
+		Expect(annIn, "tour");
+		Raw(bob, "login", "id", "b1", "name", "Bob", "rank", "1", "ver", "100");
+		Raw(bob, "tour");
+		Expect(bobIn, "start");
+		Raw(ann, "done", "s", "0");
+		Raw(bob, "done", "s", "20");
+		Expect(bobIn, "end");
+		Raw("tour");
+		LogIn("BtnTournament");
+		Until(() => Application.loadedLevelName == "Game");
+		TestGame.Run("wait 2");
+		TestGame.Run("swipe 240 100 240 350");
+		Raw("done", "s", "10");
+		TestGame.Run("wait 62");
+		Until(() => Shows("You won! 30 - 10"));
+		TestGame.Run("wait 3");
+		Until(() => Shows("Hud/OpponentName: Bob") && !Shows("MultiOver"));
+		ann.Close();
+		bob.Close();
 	}
 }

@@ -23,6 +23,8 @@ public class MultiPlayer : MonoBehaviour {
 	public Connection Connection;
 	// The match being played: players[0] is this player, players[1] the opponent (isWinner, score at its end).
 	public GameInfo gameInfo;
+	// A match's result shows until then; the next messages (a tournament's next round) wait.
+	float holdUntil;
 
 	const string version = "100";
 
@@ -98,7 +100,7 @@ public class MultiPlayer : MonoBehaviour {
 
 	void Update () {
 		string line;
-		while (Connection.Read(out line)) {
+		while (Time.time >= holdUntil && Connection.Read(out line)) {
 			if (line == null) {
 				Debug.Log("MultiPlayer: connection closed");
 				Connection.Close();
@@ -133,11 +135,7 @@ public class MultiPlayer : MonoBehaviour {
 			ListRooms(p);
 			break;
 		case "start":
-			// In the Game scene the next tournament round waits while the won round's result shows.
-			if (menuScript == null)
-				StartCoroutine(NextRound(p));
-			else
-				StartMatch(p);
+			StartMatch(p);
 			break;
 		case "score":
 		case "end":
@@ -188,12 +186,6 @@ public class MultiPlayer : MonoBehaviour {
 			Application.LoadLevel("Game");
 	}
 
-	IEnumerator NextRound (Hashtable p) {
-		yield return new WaitForSeconds(3);
-		if (Connection.isConnected())
-			StartMatch(p);
-	}
-
 	// The opponent's score; at the match's end also the result: the winner is paid.
 	void Score (Hashtable p) {
 		string score = (string)p[p.ContainsKey("os") ? "os" : "s"];
@@ -211,6 +203,7 @@ public class MultiPlayer : MonoBehaviour {
 		if (gameScript != null) {
 			gameScript.tourEnded = gameInfo.mode == "tournament" && (string)p["over"] == "1";
 			gameScript.showgame_2();
+			holdUntil = Time.time + 3;
 		}
 	}
 

@@ -148,11 +148,14 @@ public class MenuScript : MonoBehaviour
         }
     }
 
+    static System.Action<string> pushRegistered;
+
     private void registerForPushNotifications()
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            GoogleCloudMessagingManager.registrationSucceededEvent += delegate(string regId)
+            GoogleCloudMessagingManager.registrationSucceededEvent -= pushRegistered;
+            pushRegistered = delegate(string regId)
             {
                 WWWForm form = new WWWForm();
                 form.AddField("player_id", Setting.playerId);
@@ -165,6 +168,7 @@ public class MenuScript : MonoBehaviour
                 WWW www = new WWW("http://fs2.solnozo.example/push.php", form);
                 StartCoroutine(PushRegister(www));
             };
+            GoogleCloudMessagingManager.registrationSucceededEvent += pushRegistered;
 
 
         }
@@ -464,7 +468,7 @@ public class MenuScript : MonoBehaviour
             if (rateQuest == 3 || rateQuest == 7 || rateQuest == 10 || rateQuest == 20 || rateQuest == 35 || rateQuest == 50)
                 displayRatingPopup();
             else if (rateQuest > 75)
-                UserPrefs.SetInt("RateQuest", 0);
+                rateQuest = 0;
 
             UserPrefs.SetInt("RateQuest", rateQuest + 1);
         }
@@ -491,7 +495,7 @@ public class MenuScript : MonoBehaviour
             purchaseScript.ButtonFree();
         }
 
-        Setting.playerName = "Setting";
+        Setting.playerName = param;
         GetUserInfo();
         CloseLogin();
 
@@ -1098,7 +1102,7 @@ public class MenuScript : MonoBehaviour
 
     void RefreshLang()
     {
-        Localization.language = "English";
+        Localization.language = UserPrefs.GetString("Language", "English");
         Invoke("FillMissions", 0.25f);
     }
 
@@ -1475,6 +1479,7 @@ public class MenuScript : MonoBehaviour
 
                     MessageBox.messageCancel += () =>
                     {
+                        CancelInvoke("ReConnect");
                         multiPlayer.Disconnect();
                     };
 

@@ -18,9 +18,9 @@ public class QuitScreen : MonoBehaviour {
 	}
 	
 	public void QuitYes () {
+		Application.Quit();
 	}
 	
 	public void QuitNo () {
-		Application.Quit();
 	}
 }

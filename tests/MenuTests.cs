@@ -66,6 +66,8 @@ public class MenuTests
 		Assert.Equal(0, Setting.missionIndex);
 		Assert.Equal(1f, Sound.soundsVolume);
 
+		Run("send QuitScreen QuitNo");
+		Assert.False(Engine.quitRequested);
 		Engine.KeyUp(KeyCode.Escape);
 		Engine.Frame();
 		Assert.Contains("quit the game", Commands.Screen());

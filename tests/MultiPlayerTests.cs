@@ -158,6 +158,9 @@ public class MultiPlayerTests : IDisposable
 		StreamReader r = new StreamReader(s.GetStream());
 		Assert.Contains("login", r.ReadLine());
 		Assert.Null(r.ReadLine());
+		// The cancelled wait does not reconnect later.
+		TestGame.Run("wait 11");
+		Assert.False(silent.Pending());
 		silent.Stop();
 	}
 

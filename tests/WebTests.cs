@@ -71,6 +71,8 @@ public class WebTests : IDisposable
 		Assert.Equal("US", Setting.country);
 		Until(() => Setting.EndGameAdImage != null && Menu().quitImage.mainTexture != null);
 		Assert.Equal("http://gamecenter.example/more", Setting.quitGameUrl);
+		TestGame.Run("send Menu GoogleLogin Ann");
+		Until(() => UserPrefs.GetString("PlayerName") == "Ann");
 
 		// server down: the saved figures stay
 		string id = Setting.playerId;

@@ -121,7 +121,7 @@ public class NetworkPopup_Controller : MonoBehaviour {
 	void saveIconTexture(Texture2D texture){
 		byte[] bytes = texture.EncodeToPNG();
 		
-		FileStream fileStream = File.Open(Application.persistentDataPath + "/networkIcon.png",FileMode.OpenOrCreate);
+		FileStream fileStream = File.Open(Application.persistentDataPath + "/networkIcon.png",FileMode.Create);
 		BinaryWriter bw = new BinaryWriter(fileStream);
 		bw.Write(bytes);
 		fileStream.Close();
@@ -263,11 +263,13 @@ public class NetworkPopup_Controller : MonoBehaviour {
 				
 				Debug.Log("NetworkPopupError: " + www.error);
 				instance.isOpen = false;
+				NetworkPopup_Icon.setSpinning(false);
 				
 			}else{
 				Dictionary<string,object> dict = Json.Deserialize(www.text) as Dictionary<string,object>;
 				if(!(bool)dict["status"]){	// CAMPAIGN NOT ACTIVE - close popup and icon
 					instance.isOpen = false;
+					NetworkPopup_Icon.setSpinning(false);
 					NetworkPopup_Icon.setActive(false);
 					File.Delete(Application.persistentDataPath + "/networkIcon.png");
 					yield break;
@@ -282,6 +284,7 @@ public class NetworkPopup_Controller : MonoBehaviour {
 				
 				if( (!displayFromClick) && (lastAdTimestamp + minInterval > unixTimestamp) ){
 					instance.isOpen = false;
+					NetworkPopup_Icon.setSpinning(false);
 					Debug.Log("NetworkPopupShouldWait");
 					yield break;
 				}
@@ -314,9 +317,15 @@ public class NetworkPopup_Controller : MonoBehaviour {
 					
 					Debug.Log("network popup will show");
 				}
+				if(adsList.Count == 0){
+					instance.isOpen = false;
+					NetworkPopup_Icon.setSpinning(false);
+				}
 			}
 		}catch(Exception e){
 			Debug.Log("NetworkPopupException: " + e.ToString());
+			instance.isOpen = false;
+			NetworkPopup_Icon.setSpinning(false);
 		}
 	}
 	
@@ -324,17 +333,18 @@ public class NetworkPopup_Controller : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		waitingDownloads --;
+		Texture2D texture = www.texture;
 		
 		if(id == 0 && !isBig){
-			saveIconTexture(www.texture);
+			saveIconTexture(texture);
 		}
 
 		string prefix = (isBig) ? "big":"icon";
 		
 		if(isBig){
-			adsList[id].Add(prefix+"_texture", www.texture);
+			adsList[id].Add(prefix+"_texture", texture);
 		}else{
-			adsList[id].Add(prefix+"_texture", www.texture);
+			adsList[id].Add(prefix+"_texture", texture);
 		}
 		
 		if(slotReady(0)){

@@ -125,8 +125,8 @@ public class GameButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hides the banner, resets the camera to full screen and stops pending invokes and coroutines,
-	/// including a delayed pause ad, before the loading screen and the async load.
+	/// Hides the banner, resets the camera to full screen and stops pending invokes, coroutines and
+	/// the pause-ad count, so no delayed pause ad shows, before the loading screen and the async load.
 	/// </summary>
 	public void LoadLevel (string level) 
 	{
@@ -134,6 +134,7 @@ public class GameButton : MonoBehaviour {
 		GameObject.Find("GameBoard").transform.Find("Camera").camera.rect = new Rect(0, 0, 1, 1);
 		CancelInvoke();
 		StopAllCoroutines();
+		canshowad = false;
 		loadLevel = level;
 		gameGuiObj.SetActive(false);
 		gamePauseObj.SetActive(false);

@@ -20,7 +20,7 @@ public class WallPlayer : MonoBehaviour
 
 	private string[] WPIdleAnims = new string[] { "BP Bekleme 1a", "BP Bekleme 1", "BP Bekleme 2a", "BP Bekleme 2", "BP Bekleme 3a", "BP Bekleme 3", "BP Bekleme 4a", "BP Bekleme 4", "BP Bekleme 5a", "BP Bekleme 5", "BP Bekleme 6a", "BP Bekleme 6", "BP Bekleme 7a", "BP Bekleme 7", "BP Bekleme 8a", "BP Bekleme 8" };
 
-	private string[] WPActionAnims = new string[] { "BP Hareket 1a", "BP Hareket 1", "BP Hareket 2a", "BP Hareket 2", "BP Hareket 3a", "BP Hareket 3", "BP Hareket 4a", "BP Hareket 4", "BP Hareket 5a", "BP Hareket 5", "BP Hareket 1a", "BP Hareket 1", "BP Hareket 7a", "BP Hareket 7", "BP Hareket 8a", "BP Hareket 8", "BP Hareket 11a", "BP Hareket 11", "BP Hareket 22a", "BP Hareket 22" };
+	private string[] WPActionAnims = new string[] { "BP Hareket 1a", "BP Hareket 1", "BP Hareket 2a", "BP Hareket 2", "BP Hareket 3a", "BP Hareket 3", "BP Hareket 4a", "BP Hareket 4", "BP Hareket 5a", "BP Hareket 5", "BP Hareket 6a", "BP Hareket 6", "BP Hareket 7a", "BP Hareket 7", "BP Hareket 8a", "BP Hareket 8", "BP Hareket 11a", "BP Hareket 11", "BP Hareket 22a", "BP Hareket 22" };
 
 	private bool action;
 
@@ -47,19 +47,19 @@ public class WallPlayer : MonoBehaviour
 					int num = this.currentAnim;
 					if (this.currentAnim == 0)
 					{
-						num = (UnityEngine.Random.value > 0f ? 0 : 16);
+						num = (UnityEngine.Random.value > 0.5f ? 0 : 16);
 					}
 					if (this.currentAnim == 1)
 					{
-						num = (UnityEngine.Random.value > 0f ? 1 : 17);
+						num = (UnityEngine.Random.value > 0.5f ? 1 : 17);
 					}
 					if (this.currentAnim == 2)
 					{
-						num = (UnityEngine.Random.value > 0f ? 2 : 18);
+						num = (UnityEngine.Random.value > 0.5f ? 2 : 18);
 					}
 					if (this.currentAnim == 3)
 					{
-						num = (UnityEngine.Random.value > 0f ? 3 : 19);
+						num = (UnityEngine.Random.value > 0.5f ? 3 : 19);
 					}
 					this._animation.CrossFade(this.WPActionAnims[num], 0.2f);
 					this.action = true;

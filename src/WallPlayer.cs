@@ -26,42 +26,38 @@ public class WallPlayer : MonoBehaviour
 
 	private int currentAnim = -1;
 
-	public WallPlayer()
-	{
-	}
-
 	private void FixedUpdate()
 	{
 		if (this.ballTransform != null)
 		{
-			float single = Vector3.Distance(this._transform.position, this.ballTransform.position);
+			float distance = Vector3.Distance(this._transform.position, this.ballTransform.position);
 			// Only a ball moving toward +z counts, which also keeps the division positive.
-			if (single > 0f && this.ballRigidBody.velocity.z > 0f)
+			if (distance > 0f && this.ballRigidBody.velocity.z > 0f)
 			{
 				// Seconds until arrival. For example, 6 m at 15 m/s gives 0.4 s, which triggers.
-				float single1 = single / this.ballRigidBody.velocity.z;
-				if (single1 < 0.5f && !this.action)
+				float arrivalTime = distance / this.ballRigidBody.velocity.z;
+				if (arrivalTime < 0.5f && !this.action)
 				{
 					// The action clip shares the idle index. Only indices 0–3 have alternatives
 					// (16–19).
-					int num = this.currentAnim;
+					int actionAnim = this.currentAnim;
 					if (this.currentAnim == 0)
 					{
-						num = (UnityEngine.Random.value > 0.5f ? 0 : 16);
+						actionAnim = (UnityEngine.Random.value > 0.5f ? 0 : 16);
 					}
 					if (this.currentAnim == 1)
 					{
-						num = (UnityEngine.Random.value > 0.5f ? 1 : 17);
+						actionAnim = (UnityEngine.Random.value > 0.5f ? 1 : 17);
 					}
 					if (this.currentAnim == 2)
 					{
-						num = (UnityEngine.Random.value > 0.5f ? 2 : 18);
+						actionAnim = (UnityEngine.Random.value > 0.5f ? 2 : 18);
 					}
 					if (this.currentAnim == 3)
 					{
-						num = (UnityEngine.Random.value > 0.5f ? 3 : 19);
+						actionAnim = (UnityEngine.Random.value > 0.5f ? 3 : 19);
 					}
-					this._animation.CrossFade(this.WPActionAnims[num], 0.2f);
+					this._animation.CrossFade(this.WPActionAnims[actionAnim], 0.2f);
 					this.action = true;
 				}
 			}
@@ -74,8 +70,8 @@ public class WallPlayer : MonoBehaviour
 		this._animation = base.animation;
 		this.skinRenderer.materials[1].SetTexture("_MainTex", Resources.Load(string.Concat("Texture/wp_skin_", this.playerNo)) as Texture);
 		// Scale grows 0.03 per player number. For example, playerNo 3 gives 0.99.
-		float single = 0.9f + (float)this.playerNo * 0.03f;
-		this._transform.localScale = new Vector3(single, single, single);
+		float scale = 0.9f + this.playerNo * 0.03f;
+		this._transform.localScale = new Vector3(scale, scale, scale);
 		this.currentAnim = UnityEngine.Random.Range(0, 16);
 		this._animation.Play(this.WPIdleAnims[this.currentAnim]);
 	}

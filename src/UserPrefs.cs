@@ -7,11 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UserPrefs
 {
-	private const string encrypt = "PREFS_KEY_PLACEHOLDER";
-
-	public UserPrefs()
-	{
-	}
+	private const string secret = "PREFS_KEY_PLACEHOLDER";
 
 	public static void SetInt(string key, int val)
 	{
@@ -157,37 +153,37 @@ public class UserPrefs
 	/// </summary>
 	private static string secKey(string key)
 	{
-		string encrypt = string.Empty;
-		int num = 0;
+		string encoded = string.Empty;
+		int secretIndex = 0;
 		for (int i = 0; i <= key.Length - 1; i++)
 		{
-			encrypt = string.Concat(encrypt, Convert.ToChar((Convert.ToInt32(key[i]) + Convert.ToInt32(UserPrefs.encrypt[num])) % 255));
-			num++;
-			if (num == UserPrefs.encrypt.Length)
+			encoded = string.Concat(encoded, Convert.ToChar((Convert.ToInt32(key[i]) + Convert.ToInt32(secret[secretIndex])) % 255));
+			secretIndex++;
+			if (secretIndex == secret.Length)
 			{
-				num = 0;
+				secretIndex = 0;
 			}
 		}
-		return encrypt;
+		return encoded;
 	}
 
 	private static string unsecKey(string encKey)
 	{
-		string encrypt = string.Empty;
-		int num = 0;
-		int num1 = 0;
+		string decoded = string.Empty;
+		int code = 0;
+		int secretIndex = 0;
 		for (int i = 0; i <= encKey.Length - 1; i++)
 		{
-			num = Convert.ToInt32(encKey[i]) - Convert.ToInt32(UserPrefs.encrypt[num1]);
+			code = Convert.ToInt32(encKey[i]) - Convert.ToInt32(secret[secretIndex]);
 			// Results of zero or less wrap up by 255 to undo the mod.
-			num = (num > 0 ? num % 255 : num + 255);
-			encrypt = string.Concat(encrypt, Convert.ToChar(num));
-			num1++;
-			if (num1 == UserPrefs.encrypt.Length)
+			code = (code > 0 ? code % 255 : code + 255);
+			decoded = string.Concat(decoded, Convert.ToChar(code));
+			secretIndex++;
+			if (secretIndex == secret.Length)
 			{
-				num1 = 0;
+				secretIndex = 0;
 			}
 		}
-		return encrypt;
+		return decoded;
 	}
 }

@@ -17,11 +17,11 @@ public class CamSensor : MonoBehaviour
     void Update()
     {
         // Device tilt adds up to 7 degrees of pitch and 20 of yaw at full 1 g.
-        float x2 = defAngle.x + (Input.acceleration.y * -7) + 3;
-        float y2 = defAngle.y + (Input.acceleration.x * 20);
-        Vector3 vec2 = new Vector3(x2, y2, defAngle.z);
-        Quaternion qu2 = new Quaternion();
-        qu2.eulerAngles = vec2;
-        camTransform.localRotation = Quaternion.Lerp(camTransform.localRotation, qu2, Time.deltaTime * 10);
+        float pitch = defAngle.x + (Input.acceleration.y * -7) + 3;
+        float yaw = defAngle.y + (Input.acceleration.x * 20);
+        Vector3 angles = new Vector3(pitch, yaw, defAngle.z);
+        Quaternion rotation = new Quaternion();
+        rotation.eulerAngles = angles;
+        camTransform.localRotation = Quaternion.Lerp(camTransform.localRotation, rotation, Time.deltaTime * 10);
     }
 }

@@ -300,15 +300,15 @@ public class MenuScript : MonoBehaviour
             Setting.activeMissions[mIndex].hasRewardGiven = 1;
             Setting.SaveData();
 
-            int xpDiff = 1;
+            int coinFactor = 1;
             if (Setting.currentBall == 16 || Setting.currentBall == 17 || Setting.currentBall == 24 || Setting.currentBall == 26)
             {
-                xpDiff = 2;
+                coinFactor = 2;
             }
 
-            Setting.lastCoins += missionCost * xpDiff;
+            Setting.lastCoins += missionCost * coinFactor;
             missions.transform.Find("Scroll View/particle").particleSystem.Play();
-            StartCoroutine(CountCoins(Setting.lastCoins - missionCost * xpDiff, Setting.lastCoins, 1));
+            StartCoroutine(CountCoins(Setting.lastCoins - missionCost * coinFactor, Setting.lastCoins, 1));
             soundManager.PlayCoinSound(1);
 
             if (Setting.currentBall == 18 || Setting.currentBall == 19 || Setting.currentBall == 24 || Setting.currentBall == 26)
@@ -441,7 +441,7 @@ public class MenuScript : MonoBehaviour
     public void GoToMission(UnityEngine.Object o)
     {
         int mIndex = int.Parse(o.name.Split(new char[] { '-' })[1]) - 1;
-        GameModes gameMode = Setting.currentMode = Setting.activeMissions[mIndex].mode;
+        Setting.currentMode = Setting.activeMissions[mIndex].mode;
         Setting.replayMode = false;
         Setting.multiMode = false;
         storeScript.ChangeStadium(true);
@@ -1071,16 +1071,14 @@ public class MenuScript : MonoBehaviour
 
     bool StoreNews()
     {
-        StoreItem[] s = Setting.storeStadium;
-        foreach (StoreItem item in s)
+        foreach (StoreItem item in Setting.storeStadium)
         {
             if (item.opened == 1)
             {
                 return true;
             }
         }
-        StoreItem[] sj = Setting.storeJersey;
-        foreach (StoreItem item in sj)
+        foreach (StoreItem item in Setting.storeJersey)
         {
             if (item.opened == 1)
             {
@@ -1088,8 +1086,7 @@ public class MenuScript : MonoBehaviour
             }
         }
 
-        StoreItem[] sb = Setting.storeBall;
-        foreach (StoreItem item in sb)
+        foreach (StoreItem item in Setting.storeBall)
         {
             if (item.opened == 1)
             {

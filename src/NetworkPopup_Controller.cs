@@ -222,8 +222,8 @@ public class NetworkPopup_Controller : MonoBehaviour {
 	}
 
 	void bannerClicked(){
-		new WWW((string)adsList[(int)selectedIndex]["click"]);
-		Application.OpenURL((string)adsList[(int)selectedIndex]["link"]);
+		new WWW((string)adsList[selectedIndex]["click"]);
+		Application.OpenURL((string)adsList[selectedIndex]["link"]);
 	}
 
 

@@ -4,9 +4,6 @@ using UnityEngine;
 public class PriceUpdater : MonoBehaviour {
 	public UILabel[] labels;
 
-	public PriceUpdater ()
-	{}
-
 
 	public void updatePrice() {
 		Debug.Log ("inter update price");

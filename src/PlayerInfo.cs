@@ -22,7 +22,7 @@ public class PlayerInfo
 	// Use this for initialization
 	public PlayerInfo(string inId, string inName, string inFacebookId, string inCountry, int inVersion,
 		int inSkin, int inJersey, int inCrampon, int inBall, float inRank, float inEnergy, int inScore, int inState,
-		int inPosition, string _avatar_url) {
+		int inPosition, string inAvatarUrl) {
 		_id = inId;
 		_name = inName;
 		_facebook_id = inFacebookId;
@@ -37,7 +37,7 @@ public class PlayerInfo
 		_score = inScore;
 		_state = inState;
 		_position = inPosition;
-		avatar_url = _avatar_url;
+		avatar_url = inAvatarUrl;
 	}
 	
 	public PlayerInfo() {

@@ -305,26 +305,26 @@ public class BonusGame : MonoBehaviour
             int fate = Random.Range(0,1000);
             // Counts which color tiers are already used so each decoy group takes a different tier
             // from the winning prize.
-            int[]  attribes = new int[6];
+            int[]  usedTiers = new int[6];
                
             if(fate < 3 && fate >= 0)
-                {theGift = 500000; theColor = 5; attribes[5]++;}
+                {theGift = 500000; theColor = 5; usedTiers[5]++;}
             else if(fate < 13 && fate >= 3)
-                {theGift = 250000; theColor = 5; attribes[5]++;}
+                {theGift = 250000; theColor = 5; usedTiers[5]++;}
             else if(fate < 33 && fate >= 13)
-                {theGift = 100000; theColor = 4; attribes[4]++;}
+                {theGift = 100000; theColor = 4; usedTiers[4]++;}
             else if(fate < 83 && fate >= 33)
-                {theGift = 50000; theColor = 3; attribes[3]++;}
+                {theGift = 50000; theColor = 3; usedTiers[3]++;}
             else if(fate < 318 && fate >= 83)
-                {theGift = 20000; theColor = 2; attribes[2]++;}
+                {theGift = 20000; theColor = 2; usedTiers[2]++;}
             else if(fate < 550 && fate >= 318)
-                {theGift = 15000; theColor = 1; attribes[1]++;}
+                {theGift = 15000; theColor = 1; usedTiers[1]++;}
             else if(fate < 750 && fate >= 550)
-                {theGift = 10000; theColor = 1; attribes[1]++;}
+                {theGift = 10000; theColor = 1; usedTiers[1]++;}
             else if(fate < 900 && fate >= 750)
-                {theGift = 5000; theColor = 0; attribes[0]++;}
+                {theGift = 5000; theColor = 0; usedTiers[0]++;}
             else
-                {theGift = 1000; theColor = 0; attribes[0]++;}
+                {theGift = 1000; theColor = 0; usedTiers[0]++;}
 
             // Twelve cells: three hold the winning prize, four other tiers fill two cells each,
             // and one more tier fills the last cell, 3 + 8 + 1 = 12.
@@ -332,46 +332,46 @@ public class BonusGame : MonoBehaviour
             labelColors = new int[12];
             for(int i=0; i<3; i++)
             {
-                int fate2 = Random.Range(0,12);
+                int cellIndex = Random.Range(0,12);
                 // Rerolls until an empty cell is found; empty means 0, so every prize must stay
                 // above zero.
-                while(labels[fate2] > 0)
-                    fate2 = Random.Range(0,12);
-                labels[fate2] = theGift;
-                labelColors[fate2] = theColor;  
+                while(labels[cellIndex] > 0)
+                    cellIndex = Random.Range(0,12);
+                labels[cellIndex] = theGift;
+                labelColors[cellIndex] = theColor;  
             }
 
             for(int i=0; i<4; i++)
             {
-                int rest = Random.Range(0,attribes.Length);
+                int tier = Random.Range(0,usedTiers.Length);
                 // Rerolls until an unused tier; with six tiers and six groups drawn, every tier is
                 // used exactly once.
-                while(attribes[rest] > 0)
-                    rest = Random.Range(0,attribes.Length);
-                int currentGift = CoinGroups[rest][Random.Range(0, CoinGroups[rest].Length)];
-                attribes[rest]++;
+                while(usedTiers[tier] > 0)
+                    tier = Random.Range(0,usedTiers.Length);
+                int currentGift = CoinGroups[tier][Random.Range(0, CoinGroups[tier].Length)];
+                usedTiers[tier]++;
 
                 for(int j=0; j<2; j++)
                {
-                 int fate2 = Random.Range(0,12);
-                 while(labels[fate2] > 0)
-                    fate2 = Random.Range(0,12);
-                 labels[fate2] = currentGift;
-                 labelColors[fate2] = rest;  
+                 int cellIndex = Random.Range(0,12);
+                 while(labels[cellIndex] > 0)
+                    cellIndex = Random.Range(0,12);
+                 labels[cellIndex] = currentGift;
+                 labelColors[cellIndex] = tier;  
                }
             }
             for(int l=0; l<1; l++)
             {
-                int rest = Random.Range(0,attribes.Length);
-                while(attribes[rest] > 0)
-                    rest = Random.Range(0,attribes.Length);
-                int currentGift = CoinGroups[rest][Random.Range(0, CoinGroups[rest].Length)];
-                attribes[rest]++;
-                int fate2 = Random.Range(0,12);
-                while(labels[fate2] > 0)
-                    fate2 = Random.Range(0,12);
-                labels[fate2] = currentGift;
-                labelColors[fate2] = rest;  
+                int tier = Random.Range(0,usedTiers.Length);
+                while(usedTiers[tier] > 0)
+                    tier = Random.Range(0,usedTiers.Length);
+                int currentGift = CoinGroups[tier][Random.Range(0, CoinGroups[tier].Length)];
+                usedTiers[tier]++;
+                int cellIndex = Random.Range(0,12);
+                while(labels[cellIndex] > 0)
+                    cellIndex = Random.Range(0,12);
+                labels[cellIndex] = currentGift;
+                labelColors[cellIndex] = tier;  
             }
             // Cells are named item-1 to item-12 and map to array index k-1; each is turned face
             // down, re-enabled and labeled.

@@ -13,21 +13,21 @@ public class RewardPopupManager : MonoBehaviour {
 		}
 		
 	}
-	public void ShowPopupReward(int id,string num){
+	public void ShowPopupReward(int id,string reward){
 		coinstext.gameObject.SetActive (false);
 		popuppanel.SetActive (true);
 		if(id==1){
 			coinstext.gameObject.SetActive (true);
 			Product.spriteName="coin";
-			coinstext.text="+"+num;
+			coinstext.text="+"+reward;
 		}else if(id==2){
 			coinstext.gameObject.SetActive (true);
 			Product.spriteName="ticket";
-			coinstext.text="+"+num;
+			coinstext.text="+"+reward;
 		}else if(id==3){
-			Product.spriteName=num;
+			Product.spriteName=reward;
 		}else if(id==4){
-			Product.spriteName=num;
+			Product.spriteName=reward;
 		
 		}
 	}

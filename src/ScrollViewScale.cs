@@ -14,13 +14,13 @@ public class ScrollViewScale : MonoBehaviour
 	void LateUpdate()
 	{
 		allChildren = gameObject.GetComponentsInChildren<UIDragDropItem>();
-		foreach(UIDragDropItem temp in allChildren)
+		foreach(UIDragDropItem item in allChildren)
 		{
 			float x = Mathf.Abs(transform.localPosition.x);
-			float detec = (Mathf.Abs(x -  Mathf.Abs(temp.transform.localPosition.x))) / 570;
-			if(detec>0 && detec<2)
+			float distance = (Mathf.Abs(x -  Mathf.Abs(item.transform.localPosition.x))) / 570;
+			if(distance>0 && distance<2)
 			{
-					temp.transform.localScale = new Vector3(1 - (detec / 8), 1 - (detec  /8),1);
+					item.transform.localScale = new Vector3(1 - (distance / 8), 1 - (distance  /8),1);
 			}
 		}
 	}

@@ -68,26 +68,26 @@ public class BonusScript : MonoBehaviour {
 		myTransform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         // Icon keys are set for every bonus type, but only extra ball and extra time show an icon
         // here.
-        string k = string.Empty;
+        string icon = string.Empty;
         if (bonusType == GameBonus.ExtraBall)
-            k = "BonusBall";
+            icon = "BonusBall";
         if (bonusType == GameBonus.ExtraTime)
-            k = "BonusTime";
+            icon = "BonusTime";
         if (bonusType == GameBonus.FactoryX2)
-            k = "BonusX2";
+            icon = "BonusX2";
         if (bonusType == GameBonus.FactoryX4)
-            k = "BonusX4";
+            icon = "BonusX4";
         if (bonusType == GameBonus.FactoryX6)
-            k = "BonusX6";
+            icon = "BonusX6";
         Setting.currentBonus = bonusType;
         soundManager.PlayOneShot(soundManager.bonusSound, 1f);
 		switch(bonusType)
 		{
 			case GameBonus.ExtraBall:
-				gameScript.ShowIcon(k, true);
+				gameScript.ShowIcon(icon, true);
 			break;
 			case GameBonus.ExtraTime:
-				gameScript.ShowIcon(k, true);
+				gameScript.ShowIcon(icon, true);
 			break;
 		}
 	}

@@ -1,5 +1,5 @@
-// The match (J10), tutorial (J11), trial ball (J12), bonus game (J13), replays (J14) and a mission
-// played (J5), through the Game scene as the host builds it.
+// The match, tutorial, trial ball, bonus game, replays and a mission played, through the Game
+// scene as the host builds it.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J15 (rooms) and J16 (tournament): the game against a raw TCP client that the test drives with
+// Rooms and the tournament: the game against a raw TCP client that the test drives with
 // Packet lines, on the match server started in-process.
 using System;
 using System.Collections;

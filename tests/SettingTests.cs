@@ -1,4 +1,4 @@
-// Saved progress (J2) and the missions page (J5): Setting, UserPrefs and Security through the menu.
+// Saved progress and the missions page: Setting, UserPrefs and Security through the menu.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J4 (profile), J17 (cross-promotion popup), J18 (push) against the stub web server started in-process.
+// The profile, the cross-promotion popup and push registration against the stub web server started in-process.
 using System;
 using System.IO;
 using System.Net;
@@ -52,7 +52,7 @@ public class WebTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_ProfileGiftsAndSettingsComeBackAndStay()
+	public void ProfileGiftsAndSettingsComeBackAndStay()
 	{
 		WebServer.Stop();
 		TestGame.Start();
@@ -84,7 +84,7 @@ public class WebTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_WrongSecureCodeShowsError()
+	public void WrongSecureCodeShowsError()
 	{
 		WebServer.salt = "OTHER";
 		TestGame.Start();
@@ -94,7 +94,7 @@ public class WebTests : IDisposable
 	}
 
 	[Fact]
-	public void J17_CampaignPopupIconAndInterval()
+	public void CampaignPopupIconAndInterval()
 	{
 		TestGame.Start();
 		GameObject box = Engine.Find("NetworkPopup/Container");
@@ -126,7 +126,7 @@ public class WebTests : IDisposable
 	}
 
 	[Fact]
-	public void J18_PushTokenReachesServerWithPlayer()
+	public void PushTokenReachesServerWithPlayer()
 	{
 		TestGame.Start();
 		Until(() => Setting.playerId != "");

@@ -68,10 +68,10 @@ public class AdController : MonoBehaviour {
 
         if (RandomCrampon.Length != 0)
         {
-            int zero = int.Parse(RandomCrampon[0].Substring(7));
+            int first = int.Parse(RandomCrampon[0].Substring(7));
             for (int i = 0; i < RandomCrampon.Length; ++i)
             {
-                if (Setting.storeCrampon[zero + i].opened != (int)BUTTON_STATE.PURCHASED)
+                if (Setting.storeCrampon[first + i].opened != (int)BUTTON_STATE.PURCHASED)
                 {
                     realCrampon[countcrampon] = RandomCrampon[i];
                     countcrampon++;
@@ -81,10 +81,10 @@ public class AdController : MonoBehaviour {
 
         if (RandomJersey.Length != 0)
         {
-            int zero = int.Parse(RandomJersey[0].Substring(6));
+            int first = int.Parse(RandomJersey[0].Substring(6));
             for (int i = 0; i < RandomJersey.Length; ++i)
             {
-                if (Setting.storeJersey[zero + i].opened != (int)BUTTON_STATE.PURCHASED)
+                if (Setting.storeJersey[first + i].opened != (int)BUTTON_STATE.PURCHASED)
                 {
                     realJersey[countjersey] = RandomJersey[i];
                     countjersey++;

@@ -84,25 +84,25 @@ public class PracticeGUI : MonoBehaviour
 		}
 	}
 	
-	void ResetFont(int mi, bool animate = false)
+	void ResetFont(int number, bool animate = false)
 	{
 		if (animate) {
-			container.Find(mi.ToString()).GetComponent<UILabel>().fontSize = minFontSize;
-			TweenColor.Begin(container.Find(mi.ToString()).gameObject, .15f, grey);
+			container.Find(number.ToString()).GetComponent<UILabel>().fontSize = minFontSize;
+			TweenColor.Begin(container.Find(number.ToString()).gameObject, .15f, grey);
 		} else {
-			container.Find(mi.ToString()).GetComponent<UILabel>().fontSize = minFontSize;
-			container.Find(mi.ToString()).GetComponent<UILabel>().color = grey;
+			container.Find(number.ToString()).GetComponent<UILabel>().fontSize = minFontSize;
+			container.Find(number.ToString()).GetComponent<UILabel>().color = grey;
 		}
 	}
 	
-	void ActivateFont(int mi, bool animate = false)
+	void ActivateFont(int number, bool animate = false)
 	{
 		if (animate) {
-			container.Find(mi.ToString()).GetComponent<UILabel>().fontSize = maxFontSize;
-			TweenColor.Begin(container.Find(mi.ToString()).gameObject, .15f, yellow);
+			container.Find(number.ToString()).GetComponent<UILabel>().fontSize = maxFontSize;
+			TweenColor.Begin(container.Find(number.ToString()).gameObject, .15f, yellow);
 		} else {
-			container.Find(mi.ToString()).GetComponent<UILabel>().fontSize = maxFontSize;
-			container.Find(mi.ToString()).GetComponent<UILabel>().color = yellow;
+			container.Find(number.ToString()).GetComponent<UILabel>().fontSize = maxFontSize;
+			container.Find(number.ToString()).GetComponent<UILabel>().color = yellow;
 		}
 	}
 }
